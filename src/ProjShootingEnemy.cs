@@ -41,7 +41,7 @@ public class ProjShootingEnemy : ProjEnemyGeneral
             // The minus 90 degrees turns the angle from the x axis into one measured from the
             // sprite's upward facing.
             angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg - 90f;
-            gun.transform.rotation = Quaternion.Euler(0f, 0f, angle - 90);
+            gun.transform.rotation = Quaternion.Euler(0f, 0f, angle + 90);
 
             //Calls coroutine delay if they can fire a bullet
             if (canFire)
