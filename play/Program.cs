@@ -97,7 +97,7 @@ public static class Program
         for (int i = 0; i < go.transform.childCount; i++)
         {
             var bar = go.transform.GetChild(i).gameObject;
-            if (bar.activeInHierarchy && bar.GetComponent<Slider>() is Slider slider && slider != null)
+            if (bar.activeInHierarchy && bar.GetComponent<Slider>() is Slider slider)
                 health += $" bar {slider.value}/{slider.maxValue}";
         }
         return health;
