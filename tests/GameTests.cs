@@ -22,7 +22,7 @@ public class GameTests
     static void Put(string name, float x, float y) => Get(name).transform.position = new Vector3(x, y, 0);
     static Vector3 At(string name) => Get(name).transform.position;
     static float Health(string name) => Get(name).GetComponent<ProjAlive>().healthPoints;
-    static float Bar(string name) => Get(name).transform.GetChild(0).GetComponent<Slider>().value;
+    static float Bar(string name, int child = 0) => Get(name).transform.GetChild(child).GetComponent<Slider>().value;
     static string Text(string name) => Get(name).GetComponent<TextMeshProUGUI>().text;
     static ProjManager Manager => Get("Manager").GetComponent<ProjManager>();
 
@@ -179,9 +179,9 @@ public class GameTests
     {
         Put("Player", 8, 0.5f);
         Do("wait 0.1", "key E", "click", "click", "click", "click");
-        Assert.Equal(15, Get("MachineEast").transform.GetChild(2).GetComponent<Slider>().value);
+        Assert.Equal(15, Bar("MachineEast", 2));
         Do("wait 1.5");
-        Assert.Equal(10, Get("MachineEast").transform.GetChild(2).GetComponent<Slider>().value);
+        Assert.Equal(10, Bar("MachineEast", 2));
         Do("key E", "click", "move 1 0", "wait 0.2");
         Assert.True(Get("PressE").activeSelf);
         Assert.True(At("Player").x > 8.5f);
