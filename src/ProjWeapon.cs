@@ -28,6 +28,7 @@ public class ProjWeapon : MonoBehaviour
     private Vector3 mousePos;
     private Vector3 direction;
     private ProjManager projManager;
+    private Coroutine holding;
     public GameObject manager;
 
     // Start is called before the first frame update
@@ -52,17 +53,17 @@ public class ProjWeapon : MonoBehaviour
 
     void OnFire(InputValue input)
     {
-        // Release also comes here as isPressed false. Clearing firing is what ends the Holding
-        // loop at its next wake.
+        // Release also comes here as isPressed false and stops the running Holding loop, so a quick
+        // press again cannot leave two loops firing.
         if (input.isPressed && projManager.isDoingGenerator == false && ammo > 0 && projManager.currentState == ProjManager.GameState.Active)
         {
             firing = true;
-            StartCoroutine(Holding());
+            holding = StartCoroutine(Holding());
         }
         else
         {
             firing = false;
-            StopCoroutine(Holding());
+            if (holding != null) StopCoroutine(holding);
         }
     }
     void OnShockWave(InputValue input)

@@ -121,6 +121,8 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(IEnumerator routine) => Engine.coroutines.RemoveAll(c => c.routine == routine);
+
+        public void StopCoroutine(Coroutine routine) => Engine.coroutines.Remove(routine);
     }
 
     public class Coroutine

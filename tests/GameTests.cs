@@ -58,6 +58,8 @@ public class GameTests
         Do("wait 0.6", "release", "wait 1");
         Assert.Null(Get("MeleeEnemy"));
         Assert.Equal("Ammo: 26", Text("AmmoText"));
+        Do("fire", "release", "fire", "wait 0.6");
+        Assert.Equal("Ammo: 22", Text("AmmoText"));
     }
 
     [Fact]
