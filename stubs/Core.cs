@@ -120,8 +120,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopCoroutine(IEnumerator routine) => Engine.coroutines.RemoveAll(c => c.routine == routine);
-
         public void StopCoroutine(Coroutine routine) => Engine.coroutines.Remove(routine);
     }
 
